@@ -126,6 +126,7 @@ public class GameManager : MonoBehaviour
 		pnGamePlay.SetActive (false);
 		pnPause.SetActive (true);
 		freakPanels.SetActive(false);
+		Time.timeScale = 0;
         // The banner is shown before the sequence 2 interstitial.
         ZalrefenSdk.Instance.ShowBanner();
         ZalrefenSdk.Instance.ShowSequence(2);

@@ -265,10 +265,12 @@ public class Hook : MonoBehaviour {
         placingRods[count].transform.DORotate(new Vector3(0, 0, 0), .5f);
         placingRods[count].transform.DOMove(rodsPositions[count].transform.position, .5f).OnComplete(() => {
             count++;
-            // The recursive call runs before the bound check. The last placement then calls again
-            // with count 19, and that index must exist in both lists.
-            PlacingRods();
-            if (count >= 18)
+            // The next rod is placed only while rods remain; the last one finishes the climber.
+            if (count < 19)
+            {
+                PlacingRods();
+            }
+            else
             {
                 placed = false;
                 placingRods.Clear();

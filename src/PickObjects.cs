@@ -11,7 +11,7 @@ public class PickObjects : MonoBehaviour
 	{
 		if (other.gameObject.tag == "Finish")
 		{
-			if (gameObject.tag != null)
+			if (gameObject.tag != "Untagged")
 			{
 				// Untagging keeps this object from counting twice and drops it from the remaining
 				// tally.
