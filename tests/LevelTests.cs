@@ -98,6 +98,7 @@ public class LevelTests : Play
 		Run(0.02f);
 		Assert.Equal(2, Preferences.Instance.Level);
 		Assert.Equal("LoadingScene", Host.Scene);
+		Assert.Equal(3, Count("Sound: click"));
 
 		manager = Level(10);
 		manager.btn_Next();
@@ -118,7 +119,7 @@ public class LevelTests : Play
 		Assert.Equal("Test", Host.Scene);
 		Run(0.2f);
 		Assert.Equal("MainMenu", Host.Scene);
-		Assert.Equal(7, Count("Sound: click"));
+		Assert.Equal(2, Count("Sound: click"));
 	}
 
 	[Fact]

@@ -38,9 +38,10 @@ public abstract class Play : IDisposable
 		Host.LoadScene("Test");
 	}
 
-	/// <summary>The GamePlay scene on the given level, with extra objects, after its first frame.</summary>
-	protected static GameManager Level(int level, Action build = null)
+	/// <summary>The GamePlay scene on the given level, with extra objects, after its first frame; the log starts anew.</summary>
+	protected GameManager Level(int level, Action build = null)
 	{
+		log.GetStringBuilder().Clear();
 		Preferences.Instance.Level = level;
 		Scene(() =>
 		{
