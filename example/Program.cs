@@ -75,6 +75,7 @@ public static class GameScenes
 		sdk.gpMoreFunURL = "https://play.google.com/store/apps/developer?id=Example";
 		sdk.gpAdmobBannerID = "gp-banner";
 		sdk.gpAdmobInterstitialID = "gp-interstitial";
+		sdk.gpAdmobNativeID = "gp-native";
 		sdk.amAdmobBannerID = "am-banner";
 		sdk.amAdmobInterstitialID = "am-interstitial";
 		sdk.gPAnalyticsTrackingCode = "UA-000000-1";

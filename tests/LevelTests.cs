@@ -42,6 +42,28 @@ public class LevelTests : Play
 	}
 
 	[Theory]
+	[InlineData(Mission.Mission2, "grassCreator", "Grow grass")]
+	[InlineData(Mission.Mission3, "loader", "Drive the loader and park it on the marked area")]
+	[InlineData(Mission.Mission4, "mobileCran", "Place rods to make climber")]
+	[InlineData(Mission.Mission5, "van", "Drop children in playground")]
+	[InlineData(Mission.Mission6, "forkLifter", "Place plates of play house")]
+	[InlineData(Mission.Mission7, "mobileCran", "Place seesaw plates on the marked area")]
+	[InlineData(Mission.Mission8, "mobileTowerCrane", "Place spinning wheels on the highlighted area")]
+	[InlineData(Mission.Mission9, "loader", "Drive the loader and park it on the marked area")]
+	[InlineData(Mission.Mission10, "mobileTowerCrane", "Put the parts of Ferris Wheel")]
+	public void Each_mission_activates_and_places_its_vehicle_and_writes_its_story(Mission mission, string field, string story)
+	{
+		MissionAI ai = null;
+		Level(2, () => { ai = Make<MissionAI>(); ai.mission = mission; Wire(ai).playerPosition.position = new Vector3(4, 0, 6); });
+		var vehicle = (GameObject)typeof(MissionAI).GetField(field).GetValue(ai);
+		Assert.True(vehicle.activeSelf && ai.driveControlls.activeSelf && ai.freeRegCamera.activeSelf);
+		Near(new Vector3(4, 0, 6), vehicle.transform.position);
+		Assert.Equal(story, ai.txtStory.text);
+		bool followsTarget = mission is Mission.Mission4 or Mission.Mission7 or Mission.Mission8 or Mission.Mission10;
+		Assert.Same(followsTarget ? ai.cameraTarget : vehicle.transform, Object.FindObjectOfType<FreeLookCam>().Target);
+	}
+
+	[Theory]
 	[InlineData(false, 4, 4, -270f)]
 	[InlineData(true, 10, 10, -90f)]
 	[InlineData(false, 7, 7, 90f)]

@@ -98,8 +98,11 @@ public abstract class Play : IDisposable
 	protected static void Near(float expected, float actual, float within = 0.05f) =>
 		Assert.True(Math.Abs(expected - actual) <= within, $"expected {expected}, got {actual}");
 
-	protected static void Near(Vector3 expected, Vector3 actual) =>
-		Assert.True(Vector3.Distance(expected, actual) <= 0.05f, $"expected {expected}, got {actual}");
+	protected static void Near(Vector3 expected, Vector3 actual)
+	{
+		Vector3 d = expected - actual;
+		Assert.True(d.x * d.x + d.y * d.y + d.z * d.z <= 0.0025f, $"expected {expected}, got {actual}");
+	}
 
 	/// <summary>An angle from 0..360 as -180..180.</summary>
 	protected static float Signed(float angle) => angle > 180 ? angle - 360 : angle;
