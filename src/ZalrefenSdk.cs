@@ -166,7 +166,7 @@ public class ZalrefenSdk : MonoBehaviour {
 	public void LogEvent (string category, string label, string action, long value)
 	{
 		if (googleAnalytics) {
-			googleAnalytics.LogEvent (category, label, action, value);
+			googleAnalytics.LogEvent (category, action, label, value);
 		}
 	}
 

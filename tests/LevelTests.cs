@@ -17,7 +17,7 @@ public class LevelTests : Play
 		Assert.Contains("AdMob: native hidden", Log);
 		Run(1.1f);
 		Assert.Contains("Analytics screen: Level : 1", Log);
-		Assert.Contains("Analytics event: Game Play / Play / Played", Log);
+		Assert.Contains("Analytics event: Game Play / Played / Play", Log);
 		Assert.Equal("Grass", manager.grassyGround.GetComponent<MeshRenderer>().material.name);
 		Assert.True(manager.levelManager.Levels[0].activeSelf);
 		Assert.False(manager.levelManager.Levels[1].activeSelf);

@@ -16,7 +16,7 @@ public class SdkTests : Play
 		sdk.LogScreen("Shop");
 		sdk.LogEvent("Shop", "Buy", "Coins", 5);
 		Assert.Contains("Analytics screen: Shop", Log);
-		Assert.Contains("Analytics event: Shop / Buy / Coins / 5", Log);
+		Assert.Contains("Analytics event: Shop / Coins / Buy / 5", Log);
 		sdk.ShowBanner();
 		sdk.HideBanner();
 		sdk.ShowNative();
