@@ -93,7 +93,7 @@ public class CranController : MonoBehaviour
                 // local z 1 and 7.
                 if (scrollPart.transform.localPosition.z >= 7)
                 {
-                    return;
+                    break;
                 }
 
                 scrollPart.transform.Translate(Vector3.forward * Time.deltaTime * 2);
@@ -102,7 +102,7 @@ public class CranController : MonoBehaviour
 
                 if (scrollPart.transform.localPosition.z <= 1)
                 {
-                    return;
+                    break;
                 }
                 scrollPart.transform.Translate(-Vector3.forward * Time.deltaTime * 2);
                 break;

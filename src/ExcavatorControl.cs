@@ -189,12 +189,13 @@ public class ExcavatorControl : MonoBehaviour
             }
 
             // Level 18 releases the carried object by restoring its physics and collider and
-            // taking it out of the hand. pickObject must have been set by a pick first.
-            if (Preferences.Instance.Level == 18)
+            // taking it out of the hand, once per pick.
+            if (Preferences.Instance.Level == 18 && pickObject)
             {
                 pickObject.AddComponent<Rigidbody>();
                 pickObject.GetComponent<MeshCollider>().enabled = true;
                 pickObject.transform.parent = parentOfDrop.transform;
+                pickObject = null;
             }
         }
     }

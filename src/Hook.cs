@@ -154,10 +154,10 @@ public class Hook : MonoBehaviour {
             PlacingRods();
             
         }
-        if (Preferences.Instance.Level == 3 || Preferences.Instance.Level == 8 || Preferences.Instance.Level == 9 || Preferences.Instance.Level == 7||Preferences.Instance.Level==10)
+        if ((Preferences.Instance.Level == 3 || Preferences.Instance.Level == 8 || Preferences.Instance.Level == 9 || Preferences.Instance.Level == 7||Preferences.Instance.Level==10) && transform.childCount > 1)
         {
             // Child index 1 is the carried object, so the hook must keep exactly one earlier
-            // child.
+            // child; without a carried object nothing is placed.
             placingObj = this.gameObject.transform.GetChild(1).gameObject;
             // The tag is cleared before the PickAble count below, so the object just dropped no
             // longer counts.
@@ -205,8 +205,8 @@ public class Hook : MonoBehaviour {
       
          btnDrop.SetActive(false);
         // Outside level 4, placingObj is only set by the branch above. In other levels it keeps a
-        // value from an earlier drop, or is null.
-        if (Preferences.Instance.Level != 4)
+        // value from an earlier drop, or is null and is left alone.
+        if (Preferences.Instance.Level != 4 && placingObj)
         {
             placingObj.gameObject.tag = "Untagged";
         }

@@ -119,8 +119,12 @@ public class MobileCran : MonoBehaviour
 
             case 1:
 
-                // Growth has no upper limit. The rod lengthens by 0.05 of scale every fixed step
-                // while the state stays 1.
+                // The rod lengthens by 0.05 of scale every fixed step while the state stays 1, up
+                // to maxLBow.
+                if (yAxis >= maxLBow)
+                {
+                    return;
+                }
                 yAxis+= 0.05f;
                 float newYAxis = Mathf.Abs(0 - yAxis);
                 cranRod.transform.localScale = new Vector3(cranRod.transform.localScale.x, newYAxis , cranRod.transform.localScale.z);

@@ -36,7 +36,7 @@ public class MobileTowerCrane : MonoBehaviour
 
     void Start()
     {
-        randomNumber = Random.Range(0, 2);
+        randomNumber = Random.Range(0, 3);
         if (randomNumber == 2)
         {
             rainParitcles.SetActive(true);

@@ -89,6 +89,7 @@ public class PalletJack : MonoBehaviour
                         myObject.transform.parent = null;
                         picked = false;
                         readyToPlace = false;
+                        myObject = null;
                     }
                 }
 
@@ -125,9 +126,9 @@ public class PalletJack : MonoBehaviour
     {
         if (other.gameObject.name == "PlacingArea")
         {
-            // The area is destroyed so placement starts only once, and the high drag brings the
-            // jack to a stop.
-            if (readyToPlace)
+            // Only a lifted load is placed. The area is destroyed so placement starts only once, and
+            // the high drag brings the jack to a stop.
+            if (readyToPlace && picked)
             {
                 PlacingObjects();
                 myBox = other.gameObject;

@@ -24,10 +24,12 @@ public class SandParticles : MonoBehaviour
         {
             // Untag first so each target rises once and drops out of the count checked below.
             other.gameObject.tag ="Untagged";
+            count++;
             other.gameObject.transform.DOLocalMoveY(.158f, 3).OnComplete(() =>
             {
                 // Level 11 completes when the last target has finished rising.
-                if (GameObject.FindGameObjectsWithTag("Finish").Length <= 0)
+                count--;
+                if (count <= 0 && GameObject.FindGameObjectsWithTag("Finish").Length <= 0)
                 {
                     if (Preferences.Instance.Level == 11)
                     {

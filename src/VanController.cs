@@ -27,7 +27,7 @@ public class VanController : MonoBehaviour
         fadScreen.GetComponent<Image>().DOColor(new Color(0, 0, 0, 0), 0);
         // Fades to black over 0.5 s, swaps childToHide for children while hidden, then fades back
         // over 0.5 s.
-        fadScreen.GetComponent<Image>().DOColor(new Color(0, 0, 0, 255), .5f).OnComplete(() =>
+        fadScreen.GetComponent<Image>().DOColor(new Color(0, 0, 0, 1), .5f).OnComplete(() =>
         {
             childToHide.SetActive(false);
             children.SetActive(true);

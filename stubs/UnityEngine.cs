@@ -82,6 +82,12 @@ namespace UnityEngine
 
 		public T AddComponent<T>() where T : Component, new()
 		{
+			// As in the engine, an object holds one Rigidbody at most; a second is refused.
+			if (typeof(T) == typeof(Rigidbody) && GetComponent<Rigidbody>() != null)
+			{
+				Debug.LogError("A second Rigidbody can't be added to " + name);
+				return null;
+			}
 			T c = new T { gameObject = this };
 			components.Add(c);
 			Host.Wake(this);

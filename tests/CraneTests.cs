@@ -85,19 +85,21 @@ public class CraneTests : Play
 		var excavator = Excavator(18);
 		GameObject rock = Solid("Rock", "PickAble", true);
 		GameScenes.Make("Marker", rock.transform);
-		excavator.objPosition.position = new Vector3(1, 2, 3);
+		(excavator.objPosition.position, excavator.pickObject) = (new Vector3(1, 2, 3), null);
+		Hold(excavator, -1, 1);
 		Host.Collide(excavator.gameObject, rock);
 		Assert.Null(rock.transform.parent);
-		Hold(excavator, 1, 0.3f);
+		Hold(excavator, 1, 1);
 		Host.Collide(excavator.gameObject, rock);
 		Assert.Same(excavator.handObject.transform, rock.transform.parent);
 		Near(new Vector3(1, 2, 3), rock.transform.position);
 		Assert.Null(rock.GetComponent<Rigidbody>());
 		Assert.False(rock.GetComponent<MeshCollider>().enabled || rock.transform.GetChild(0).gameObject.activeSelf);
-		Hold(excavator, -1, 1);
+		Hold(excavator, -1, 1.5f);
 		Assert.Same(excavator.parentOfDrop.transform, rock.transform.parent);
 		Assert.NotNull(rock.GetComponent<Rigidbody>());
 		Assert.True(rock.GetComponent<MeshCollider>().enabled);
+		Assert.DoesNotContain("Rigidbody can't", Log);
 	}
 
 	[Fact]
@@ -172,7 +174,7 @@ public class CraneTests : Play
 		Level(17, () =>
 		{
 			crane = Wire(Make<MobileCran>());
-			(crane.maxBody, crane.minBody) = (4, -4);
+			(crane.maxBody, crane.minBody, crane.maxLBow) = (4, -4, 1);
 			crane.position.position = new Vector3(0, 9, 0);
 		});
 		Assert.True(crane.breakingBall.activeSelf);
@@ -183,6 +185,7 @@ public class CraneTests : Play
 		Near(new Vector3(0, 9, 0), crane.rope.transform.position);
 		Run(0.4f);
 		Near(4, Signed(crane.body.localEulerAngles.y), 0.4f);
+		Near(1.021f, crane.cranRod.transform.localScale.y, 0.01f);
 		(crane.StateBody, crane.StateLBow) = (-1, -1);
 		Run(2);
 		Near(-4, Signed(crane.body.localEulerAngles.y), 0.4f);

@@ -150,14 +150,14 @@ public class SiteTests : Play
 	public void Van_fades_swaps_the_children_and_completes_a_second_later()
 	{
 		VanController van = null;
-		Level(5, () => { van = Wire(Make<VanController>()); van.fadScreen.AddComponent<Image>(); van.childToHide.SetActive(true); });
+		Level(5, () => { van = Wire(Make<VanController>()); van.fadScreen.AddComponent<Image>().color = new Color(0, 0, 0, 0); van.childToHide.SetActive(true); });
 		GameObject box = Solid("Box");
 		Host.Trigger(van.gameObject, box);
 		Assert.False(box);
 		Assert.True(van.fadScreen.activeSelf);
 		Assert.Equal(10, van.GetComponent<Rigidbody>().drag);
 		Run(0.3f);
-		Assert.InRange(van.fadScreen.GetComponent<Image>().color.a, 1, 254);
+		Near(0.6f, van.fadScreen.GetComponent<Image>().color.a, 0.05f);
 		Run(0.3f);
 		Assert.True(van.children.activeSelf);
 		Assert.False(van.childToHide.activeSelf);

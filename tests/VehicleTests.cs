@@ -115,10 +115,10 @@ public class VehicleTests : Play
 		});
 		GameObject pallet = Solid("Pallet", "PickAble");
 		GameScenes.Make("Marker", pallet.transform);
-		Host.Trigger(jack.gameObject, Solid("PlacingArea"));
-		Assert.Null(GameObject.Find("Plate").transform.parent);
 		Host.Collide(jack.gameObject, pallet);
 		Assert.True(jack.readyToPlace);
+		Host.Trigger(jack.gameObject, Solid("PlacingArea"));
+		Assert.Null(GameObject.Find("Plate").transform.parent);
 		Assert.False(pallet.transform.GetChild(0).gameObject.activeSelf);
 		jack.UpPointerDown();
 		Run(0.5f);
@@ -148,6 +148,11 @@ public class VehicleTests : Play
 		Assert.NotNull(pallet.GetComponent<Rigidbody>());
 		Run(2);
 		Near(-0.67f, jack.lifter.transform.localPosition.y, 0.03f);
+		Assert.DoesNotContain("Rigidbody can't", Log);
+		jack.DownPointerUp();
+		jack.UpPointerDown();
+		Run(2);
+		Assert.Null(pallet.transform.parent);
 	}
 
 	[Fact]
