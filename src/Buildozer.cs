@@ -33,7 +33,7 @@ public class Buildozer : MonoBehaviour
     private void Start()
     {
         // The integer Range excludes its upper bound, so rain appears in one start out of three.
-        randomNumber = UnityEngine.Random.Range(0,3);
+        randomNumber = Random.Range(0,3);
         if (randomNumber == 2)
         {
             rainParitcles.SetActive(true);
@@ -54,7 +54,7 @@ public class Buildozer : MonoBehaviour
         currCount++;
         objects = GameObject.FindGameObjectsWithTag("PickAble");
         // Example: 3 of 12 gives 25, so the bar tweens to 0.25.
-        percentage = (float)currCount / (float)totalObjects * 100;
+        percentage = (float)currCount / totalObjects * 100;
         progressCount.text = percentage.ToString();
         fillImage.DOFillAmount(percentage / 100f, 2f).OnUpdate(() =>
         {
@@ -68,7 +68,7 @@ public class Buildozer : MonoBehaviour
     {
         currCount--;
         objects = GameObject.FindGameObjectsWithTag("PickAble");
-        percentage = (float)currCount / (float)totalObjects * 100;
+        percentage = (float)currCount / totalObjects * 100;
         progressCount.text = percentage.ToString();
         // Steps back at once, without a tween.
         fillImage.fillAmount = percentage / 100f;
@@ -124,8 +124,8 @@ public class Buildozer : MonoBehaviour
             }
             else
             {
-                GameObject particle = Instantiate(destroySandParticlse, other.transform.position, Quaternion.identity) as GameObject;
-                Destroy(particle.gameObject, 1f);
+                GameObject particle = Instantiate(destroySandParticlse, other.transform.position, Quaternion.identity);
+                Destroy(particle, 1f);
                 Destroy(other.gameObject);
                 objCount++;
                 // Other levels complete on the eighth destroyed sand object. objCount is kept

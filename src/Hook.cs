@@ -161,7 +161,7 @@ public class Hook : MonoBehaviour {
             placingObj = this.gameObject.transform.GetChild(1).gameObject;
             // The tag is cleared before the PickAble count below, so the object just dropped no
             // longer counts.
-            placingObj.gameObject.tag = "Untagged";
+            placingObj.tag = "Untagged";
             placingObj.transform.DOMove(position, 1);
             if (Preferences.Instance.Level == 10)
             {
@@ -199,7 +199,7 @@ public class Hook : MonoBehaviour {
             }
             if (myBox)
             {
-                Destroy(myBox.gameObject);
+                Destroy(myBox);
             }
         }
       
@@ -208,7 +208,7 @@ public class Hook : MonoBehaviour {
         // value from an earlier drop, or is null and is left alone.
         if (Preferences.Instance.Level != 4 && placingObj)
         {
-            placingObj.gameObject.tag = "Untagged";
+            placingObj.tag = "Untagged";
         }
         
         
@@ -275,7 +275,7 @@ public class Hook : MonoBehaviour {
                 placed = false;
                 placingRods.Clear();
                 rodsPositions.Clear();
-                Destroy(myBlinkingObject.gameObject);
+                Destroy(myBlinkingObject);
                 level4Counter++;
                 this.gameObject.GetComponent<BoxCollider>().enabled = true;
                 // The level is won after four climbers have been completed.

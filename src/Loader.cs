@@ -44,7 +44,7 @@ public class Loader : MonoBehaviour {
         
         // The int overload excludes the max, giving 0 to 3. Rain therefore shows with a
         // one-in-four chance.
-        randomNumber = UnityEngine.Random.Range(0, 4);
+        randomNumber = Random.Range(0, 4);
         print("Random Number: " + randomNumber);
         
         if (randomNumber == 3)
@@ -102,9 +102,9 @@ public class Loader : MonoBehaviour {
                 g.AddComponent<Rigidbody>();
                 g.GetComponent<Rigidbody>().drag = 200;
             }
-            FindObjectOfType<UnityStandardAssets.Cameras.FreeLookCam>().m_LookAngle = 90;
-            FindObjectOfType<UnityStandardAssets.Cameras.FreeLookCam>().SetTarget(newCameraTarget.transform);
-            FindObjectOfType<UnityStandardAssets.Cameras.FreeLookCam>().GetComponent<ProtectCameraFromWallClip>().closestDistance = 15;
+            FindObjectOfType<FreeLookCam>().m_LookAngle = 90;
+            FindObjectOfType<FreeLookCam>().SetTarget(newCameraTarget.transform);
+            FindObjectOfType<FreeLookCam>().GetComponent<ProtectCameraFromWallClip>().closestDistance = 15;
             FindObjectOfType<MissionAI>().txtStory.text = "Pick Swings and place them on the marked area";
         }
         if (Preferences.Instance.Level == 9)
@@ -115,9 +115,9 @@ public class Loader : MonoBehaviour {
                 g.GetComponent<Rigidbody>().drag = 200;
             }
             FindObjectOfType<MissionAI>().txtStory.text = "Pick Slides and place them on the marked area";
-            FindObjectOfType<UnityStandardAssets.Cameras.FreeLookCam>().SetTarget(cameraTargeLevel9.transform);
-            FindObjectOfType<UnityStandardAssets.Cameras.FreeLookCam>().GetComponent<ProtectCameraFromWallClip>().closestDistance = 15;
-            FindObjectOfType<UnityStandardAssets.Cameras.FreeLookCam>().m_LookAngle = -90;
+            FindObjectOfType<FreeLookCam>().SetTarget(cameraTargeLevel9.transform);
+            FindObjectOfType<FreeLookCam>().GetComponent<ProtectCameraFromWallClip>().closestDistance = 15;
+            FindObjectOfType<FreeLookCam>().m_LookAngle = -90;
 
         }
         towerCraneControlls.SetActive(true);

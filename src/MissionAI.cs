@@ -85,8 +85,8 @@ public enum Mission
                 buildozer.transform.position = playerPosition.transform.position;
                 buildozer.transform.rotation = playerPosition.transform.rotation;
                 freeRegCamera.SetActive(true);
-                FindObjectOfType<UnityStandardAssets.Cameras.FreeLookCam>().SetTarget(buildozer.transform);
-                FindObjectOfType<UnityStandardAssets.Cameras.FreeLookCam>().GetComponent<ProtectCameraFromWallClip>().closestDistance = 10;
+                FindObjectOfType<FreeLookCam>().SetTarget(buildozer.transform);
+                FindObjectOfType<FreeLookCam>().GetComponent<ProtectCameraFromWallClip>().closestDistance = 10;
                 txtStory.text = missions[0];
                 break;
             case (Mission.Mission2):
@@ -95,8 +95,8 @@ public enum Mission
                 grassCreator.transform.position = playerPosition.transform.position;
                 grassCreator.transform.rotation = playerPosition.transform.rotation;
                 freeRegCamera.SetActive(true);
-                FindObjectOfType<UnityStandardAssets.Cameras.FreeLookCam>().SetTarget(grassCreator.transform);
-                FindObjectOfType<UnityStandardAssets.Cameras.FreeLookCam>().GetComponent<ProtectCameraFromWallClip>().closestDistance = 10;
+                FindObjectOfType<FreeLookCam>().SetTarget(grassCreator.transform);
+                FindObjectOfType<FreeLookCam>().GetComponent<ProtectCameraFromWallClip>().closestDistance = 10;
                 freeRegCamera.transform.rotation = playerPosition.transform.rotation;
                 txtStory.text = missions[1];
                 break;
@@ -108,8 +108,8 @@ public enum Mission
                 loader.transform.position = playerPosition.transform.position;
                 loader.transform.rotation = playerPosition.transform.rotation;
                 freeRegCamera.SetActive(true);
-                FindObjectOfType<UnityStandardAssets.Cameras.FreeLookCam>().SetTarget(loader.transform);
-                FindObjectOfType<UnityStandardAssets.Cameras.FreeLookCam>().GetComponent<ProtectCameraFromWallClip>().closestDistance = 10;
+                FindObjectOfType<FreeLookCam>().SetTarget(loader.transform);
+                FindObjectOfType<FreeLookCam>().GetComponent<ProtectCameraFromWallClip>().closestDistance = 10;
                 txtStory.text = missions[2];
                 break;
             case (Mission.Mission4):
@@ -122,7 +122,7 @@ public enum Mission
                 freeRegCamera.SetActive(true);
                 // Unlike the other missions, mission 4 keeps the existing camera wall-clip
                 // distance.
-                FindObjectOfType<UnityStandardAssets.Cameras.FreeLookCam>().SetTarget(cameraTarget.transform);
+                FindObjectOfType<FreeLookCam>().SetTarget(cameraTarget.transform);
                 txtStory.text = missions[3];
                 break;
             case (Mission.Mission5):
@@ -131,8 +131,8 @@ public enum Mission
                 van.transform.position = playerPosition.transform.position;
                 van.transform.rotation = playerPosition.transform.rotation;
                 freeRegCamera.SetActive(true);
-                FindObjectOfType<UnityStandardAssets.Cameras.FreeLookCam>().SetTarget(van.transform);
-                FindObjectOfType<UnityStandardAssets.Cameras.FreeLookCam>().GetComponent<ProtectCameraFromWallClip>().closestDistance = 10;
+                FindObjectOfType<FreeLookCam>().SetTarget(van.transform);
+                FindObjectOfType<FreeLookCam>().GetComponent<ProtectCameraFromWallClip>().closestDistance = 10;
                 txtStory.text = missions[4];
                 break;
             case (Mission.Mission6):
@@ -142,8 +142,8 @@ public enum Mission
                 forkLifter.transform.position = playerPosition.transform.position;
                 forkLifter.transform.rotation = playerPosition.transform.rotation;
                 freeRegCamera.SetActive(true);
-                FindObjectOfType<UnityStandardAssets.Cameras.FreeLookCam>().SetTarget(forkLifter.transform);
-                FindObjectOfType<UnityStandardAssets.Cameras.FreeLookCam>().GetComponent<ProtectCameraFromWallClip>().closestDistance = 5f;
+                FindObjectOfType<FreeLookCam>().SetTarget(forkLifter.transform);
+                FindObjectOfType<FreeLookCam>().GetComponent<ProtectCameraFromWallClip>().closestDistance = 5f;
                 txtStory.text = missions[5];
                 break;
             case (Mission.Mission7):
@@ -154,8 +154,8 @@ public enum Mission
                 mobileCran.transform.position = playerPosition.transform.position;
                 mobileCran.transform.rotation = playerPosition.transform.rotation;
                 freeRegCamera.SetActive(true);
-                FindObjectOfType<UnityStandardAssets.Cameras.FreeLookCam>().SetTarget(cameraTarget.transform);
-                FindObjectOfType<UnityStandardAssets.Cameras.FreeLookCam>().GetComponent<ProtectCameraFromWallClip>().closestDistance = 14f;
+                FindObjectOfType<FreeLookCam>().SetTarget(cameraTarget.transform);
+                FindObjectOfType<FreeLookCam>().GetComponent<ProtectCameraFromWallClip>().closestDistance = 14f;
                 txtStory.text = missions[6];
                 break;
             case (Mission.Mission8):
@@ -167,8 +167,8 @@ public enum Mission
                 mobileTowerCrane.transform.position = playerPosition.transform.position;
                 mobileTowerCrane.transform.rotation = playerPosition.transform.rotation;
                 freeRegCamera.SetActive(true);
-                FindObjectOfType<UnityStandardAssets.Cameras.FreeLookCam>().SetTarget(cameraTarget.transform);
-                FindObjectOfType<UnityStandardAssets.Cameras.FreeLookCam>().GetComponent<ProtectCameraFromWallClip>().closestDistance = 8f;
+                FindObjectOfType<FreeLookCam>().SetTarget(cameraTarget.transform);
+                FindObjectOfType<FreeLookCam>().GetComponent<ProtectCameraFromWallClip>().closestDistance = 8f;
                 txtStory.text = missions[7];
                 break;
             case (Mission.Mission9):
@@ -178,8 +178,8 @@ public enum Mission
                 loader.transform.position = playerPosition.transform.position;
                 loader.transform.rotation = playerPosition.transform.rotation;
                 freeRegCamera.SetActive(true);
-                FindObjectOfType<UnityStandardAssets.Cameras.FreeLookCam>().SetTarget(loader.transform);
-                FindObjectOfType<UnityStandardAssets.Cameras.FreeLookCam>().GetComponent<ProtectCameraFromWallClip>().closestDistance = 8f;
+                FindObjectOfType<FreeLookCam>().SetTarget(loader.transform);
+                FindObjectOfType<FreeLookCam>().GetComponent<ProtectCameraFromWallClip>().closestDistance = 8f;
                 txtStory.text = missions[8];
                 break;
                 case (Mission.Mission10):
@@ -192,8 +192,8 @@ public enum Mission
                 mobileTowerCrane.transform.position = playerPosition.transform.position;
                 mobileTowerCrane.transform.rotation = playerPosition.transform.rotation;
                 freeRegCamera.SetActive(true);
-                FindObjectOfType<UnityStandardAssets.Cameras.FreeLookCam>().SetTarget(cameraTarget.transform);
-                FindObjectOfType<UnityStandardAssets.Cameras.FreeLookCam>().GetComponent<ProtectCameraFromWallClip>().closestDistance = 17f;
+                FindObjectOfType<FreeLookCam>().SetTarget(cameraTarget.transform);
+                FindObjectOfType<FreeLookCam>().GetComponent<ProtectCameraFromWallClip>().closestDistance = 17f;
                 txtStory.text = missions[9];
                 break;
 

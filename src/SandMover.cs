@@ -63,7 +63,7 @@ public class SandMover : MonoBehaviour
         btnOff.SetActive(true);
         btnOn.SetActive(false);
 
-        GameObject stone = Instantiate(stonPrefab, position.transform.position, Quaternion.identity) as GameObject;
+        GameObject stone = Instantiate(stonPrefab, position.transform.position, Quaternion.identity);
         Rigidbody rb = stone.GetComponent<Rigidbody>();
         // Pushes along the loader's local right, so the stones fly out to its side.
         rb.AddForce(this.transform.right * 400f); //For Direction

@@ -52,7 +52,7 @@ public class Truck : MonoBehaviour
             // away from walls.
             FindObjectOfType<FreeLookCam>().SetTarget(this.transform);
 
-            freeLookCam.GetComponent<FreeLookCam>().GetComponent<ProtectCameraFromWallClip>().closestDistance = 10;
+            freeLookCam.GetComponent<ProtectCameraFromWallClip>().closestDistance = 10;
 
             this.transform.position = level2Poistion.transform.position;
         }
@@ -66,7 +66,7 @@ public class Truck : MonoBehaviour
             // level positions.
             FindObjectOfType<FreeLookCam>().SetTarget(hook.transform);
 
-            freeLookCam.GetComponent<FreeLookCam>().GetComponent<ProtectCameraFromWallClip>().closestDistance = 20;
+            freeLookCam.GetComponent<ProtectCameraFromWallClip>().closestDistance = 20;
 
             this.transform.position = level3Posistion.transform.position;
             this.transform.rotation = level3Posistion.transform.rotation;

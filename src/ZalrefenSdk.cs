@@ -227,13 +227,13 @@ public class ZalrefenSdk : MonoBehaviour {
 
 			// showZalrefenInterstitial uses this.crossPromo, so the prefab must hold a CrossPromo
 			// component before SABLOINTERSTITIAL appears in a sequence.
-			GameObject crossPromo = Instantiate (ZalrefenCrossPromo, Vector3.zero, Quaternion.identity) as GameObject; 
+			GameObject crossPromo = Instantiate (ZalrefenCrossPromo, Vector3.zero, Quaternion.identity); 
 			crossPromo.transform.SetParent (transform);
 			this.crossPromo = crossPromo.GetComponentInChildren<CrossPromo>();
 			AppLovin.InitializeSdk ();
 			// AppLovin sends its events to the GameObject with this name, where they arrive at
 			// onAppLovinEventReceived.
-			AppLovin.SetUnityAdListener (this.gameObject.name.ToString ());
+			AppLovin.SetUnityAdListener (this.gameObject.name);
 			
 			if (admobBanner) {
 				initializeAdmobBanner ();
@@ -437,16 +437,14 @@ public class ZalrefenSdk : MonoBehaviour {
 	/// </summary>
 	bool ShowAdmobInterstitial ()
 	{
-		bool status = true;
-		status = adMob.ShowInterstitial ();
+		bool status = adMob.ShowInterstitial ();
 		adMob.RequestInterstitial (admobInterstitialID);
 		return status;
 	}
 
 	bool ShowAdmobHouseInterstitial ()
 	{
-		bool status = true;
-		status = adMob.ShowHouseInterstitial ();
+		bool status = adMob.ShowHouseInterstitial ();
 		adMob.RequestHouseInterstitial (admobHouseInterstitialID);
 		return status;
 	}
