@@ -133,7 +133,7 @@ public class CranController : MonoBehaviour
             // wait that clears the flag.
             if (stopMove == true)
             {
-                StartCoroutine(WaitToTrue());
+                StartCoroutine(WaitToClearStopMove());
                 return;
             }
             if (yAxis >= 0.85f)
@@ -152,7 +152,7 @@ public class CranController : MonoBehaviour
 
     #region Pick And Drop Section
 
-    IEnumerator WaitToTrue()
+    IEnumerator WaitToClearStopMove()
     {
         yield return new WaitForSeconds(2);
         stopMove = false;

@@ -113,7 +113,7 @@ public class ExcavatorControl : MonoBehaviour
                 picked = true;
                 pickNow = false;
                 sandInhand.SetActive(true);
-                // Re-arms dropping, so the next dump can start one StropDroping.
+                // Re-arms dropping, so the next dump can start one StopDropping.
                 check = true;
 
 
@@ -183,7 +183,7 @@ public class ExcavatorControl : MonoBehaviour
                     {
                         return;
                     }
-                    StartCoroutine(StropDroping());
+                    StartCoroutine(StopDropping());
                     check = false;
                 }
             }
@@ -205,7 +205,7 @@ public class ExcavatorControl : MonoBehaviour
     /// After 2 s the dump ends: particles go off, nothing is held, and attempt becomes 1, so later
     /// picks take the second-pick path.
     /// </summary>
-    IEnumerator StropDroping()
+    IEnumerator StopDropping()
     {
         yield return new WaitForSeconds(2);
         print("Attempt: " + attempt);

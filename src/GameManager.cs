@@ -38,7 +38,7 @@ public class GameManager : MonoBehaviour
         {
             levelManager = FindObjectOfType<LevelManager>();
         }
-		StartCoroutine (HidBlankScreen());
+		StartCoroutine (HideBlankScreen());
 		Invoke("PlacingButton",2f);
 		ZalrefenSdk.Instance.LogEvent("Game Play","Play","Played",1);
 		ZalrefenSdk.Instance.LogScreen("Level : "+Preferences.Instance.Level);
@@ -60,7 +60,7 @@ public class GameManager : MonoBehaviour
 
 	/// <summary>
 	/// Awake runs before Start, so the wait panel covers the scene and sequence 1 is requested
-	/// before play starts. HidBlankScreen clears the panel after 2 s.
+	/// before play starts. HideBlankScreen clears the panel after 2 s.
 	/// </summary>
 	void Awake ()
 	{
@@ -71,7 +71,7 @@ public class GameManager : MonoBehaviour
      
     bool isCompleted;
     bool isOver;
-	IEnumerator HidBlankScreen ()
+	IEnumerator HideBlankScreen ()
 	{
 		yield return new WaitForSeconds (2f);
 		pnPleaseWait.SetActive (false);

@@ -92,7 +92,7 @@ public class Hook : MonoBehaviour {
             btnDrop.SetActive(true);
             // The hook's own collider is switched off 0.3 s later, which ends repeat triggers.
             // PlacingRods turns it back on after all rods are placed.
-            StartCoroutine(WaittoHidCollider());
+            StartCoroutine(WaitToHideCollider());
             isCollWithClimber = false;
             if (Preferences.Instance.Level == 4)
             {
@@ -119,7 +119,7 @@ public class Hook : MonoBehaviour {
         }
         
     }
-    IEnumerator WaittoHidCollider()
+    IEnumerator WaitToHideCollider()
     {
         yield return new WaitForSeconds(0.3f);
         this.gameObject.GetComponent<BoxCollider>().enabled = false;

@@ -7,7 +7,7 @@ public class LevelSelection : MonoBehaviour {
 	public AudioClip BtnClickClip;
 	private AudioSource srcBtnClick;
 	public GameObject mainMenu,levelSelection,btnPlay;
-	float xInitail = 2170f;
+	float xInitial = 2170f;
 	public Button[] levels;
 	public Sprite lockSprite;
 	public Button next, previous;

@@ -92,19 +92,19 @@ public class RoadCreator : MonoBehaviour
     }
 
 
-    private void OnTriggerEnter(Collider othe)
+    private void OnTriggerEnter(Collider other)
     {
-        if(othe.gameObject.name == "Quad")
+        if(other.gameObject.name == "Quad")
         {
-            othe.gameObject.GetComponent<MeshRenderer>().material.DOFade(0,0.1f).OnComplete(() =>
+            other.gameObject.GetComponent<MeshRenderer>().material.DOFade(0,0.1f).OnComplete(() =>
             {
                 // The quad is untagged before the search, so a quad still being destroyed is not
                 // counted. The level completes once no "PickAble" objects remain.
-                othe.gameObject.tag = "Untagged";
+                other.gameObject.tag = "Untagged";
 
 
                 GameObject[] objs = GameObject.FindGameObjectsWithTag("PickAble");
-                Destroy(othe.gameObject);
+                Destroy(other.gameObject);
                 if(objs.Length <= 0)
                 {
                     FindObjectOfType<GameManager>().LevelComplete();

@@ -9,8 +9,8 @@ public class SwitchPanels : MonoBehaviour {
 
     void Awake()
     {
-        Toggle pnl = this.GetComponent<Toggle>();
-        pnl.onValueChanged.AddListener(OnToggleClick);
+        Toggle toggle = this.GetComponent<Toggle>();
+        toggle.onValueChanged.AddListener(OnToggleClick);
     }
 
     public void OnToggleClick(bool isActive)

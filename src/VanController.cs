@@ -17,11 +17,11 @@ public class VanController : MonoBehaviour
 
             fadScreen.SetActive(true);
 
-            FadInOut();
+            FadeInOut();
         }
 	}
 
-    void FadInOut()
+    void FadeInOut()
     {
         // A zero-length tween snaps the screen clear so each fade starts from transparent.
         fadScreen.GetComponent<Image>().DOColor(new Color(0, 0, 0, 0), 0);
@@ -45,7 +45,7 @@ public class VanController : MonoBehaviour
         });
     }
 
-    IEnumerator WaitTLevelComplet()
+    IEnumerator WaitToCompleteLevel()
 	{
         yield return new WaitForSeconds(3f);
          FindObjectOfType<GameManager>().LevelComplete();

@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class WayPoints : MonoBehaviour {
 
-    private Transform[] thaArray;
+    private Transform[] childTransforms;
     public List<Transform> paht_objs = new List<Transform>();
     public Color rayColor = Color.red;
 
@@ -14,10 +14,10 @@ public class WayPoints : MonoBehaviour {
     void OnDrawGizmos()
     {
         Gizmos.color = rayColor;
-        thaArray = GetComponentsInChildren<Transform>();
+        childTransforms = GetComponentsInChildren<Transform>();
         paht_objs.Clear();
 
-        foreach (Transform path_obj in thaArray)
+        foreach (Transform path_obj in childTransforms)
         {
             if (path_obj != this.transform)
             {

@@ -593,7 +593,7 @@ public class ZalrefenSdk : MonoBehaviour {
 	/// </summary>
 	public void initializeAdColony()
 	{
-		AdColony.OnVideoFinished = OnAdColongVideoFinished;
+		AdColony.OnVideoFinished = OnAdColonyVideoFinished;
 		AdColony.Configure (
 			"version:" + Application.version + ",store:" + store,
 			adColonyAppID,
@@ -616,7 +616,7 @@ public class ZalrefenSdk : MonoBehaviour {
 		return true;
 	}
 
-	void OnAdColongVideoFinished(bool ad_was_shown) {
+	void OnAdColonyVideoFinished(bool ad_was_shown) {
 		Debug.Log("AdColony: On Video Finished");
 	}
 
