@@ -34,13 +34,13 @@ public class RoadRoller : MonoBehaviour
             print("Count: " + count);
             // Disabling the collider makes each stone count only once.
             other.gameObject.GetComponent<MeshCollider>().enabled = false;
-            int stone = count;
+            int stoneNumber = count;
 
             other.transform.DOLocalMoveY(-3.76f, 3).OnComplete(() =>
             {
                 // Checked after the 3 s sink tween, so the level ends only after the 16th stone
                 // settles. Level 15 is excluded here.
-                if (stone >= 16 && Preferences.Instance.Level != 15)
+                if (stoneNumber >= 16 && Preferences.Instance.Level != 15)
                 {
                     FindObjectOfType<GameManager>().LevelComplete();
                 }
